@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class ScreenShotScript : MonoBehaviour
+{
+    public GameObject venom;
+
+    int A = 0;
+
+
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+
+    void Update()
+    {
+
+        Time.timeScale = 0.5f;
+        if (Input.GetKeyDown("f"))
+        {
+            // A superscale of 4 saves at four times screen size, and A numbers the files
+            // image0.png, image1.png and so on.
+            ScreenCapture.CaptureScreenshot("image" + A + ".png", 4);
+            A++;
+        }
+    }
+
+    void OnMouseDown()
+    {
+
+    }
+}

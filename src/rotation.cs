@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class rotation : MonoBehaviour {
+
+    int i;
+    [SerializeField]
+    private float rotationforce;
+    // Use this for initialization
+    void Start () {
+        // Range(0, 2) gives 0 or 1, so the spin direction is picked once.
+        i = Random.Range(0, 2);
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        if(i ==0)
+        {
+            transform.Rotate(new Vector3(0, rotationforce * Time.fixedDeltaTime, 0));
+
+        }
+        else
+            transform.Rotate(new Vector3(0, -rotationforce * Time.fixedDeltaTime, 0));
+
+    }
+}
