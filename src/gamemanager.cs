@@ -20,9 +20,10 @@ public class gamemanager : MonoBehaviour
     }
     public void restart()
     {
-        // num is static and survives the scene reload, so it has to be zeroed before the level is
-        // loaded again.
+        // num and gameEnd are static and survive the scene reload, so both have to be reset before
+        // the level is loaded again.
         playerScript.num = 0;
+        playerScript.gameEnd = false;
         Application.LoadLevel(Application.loadedLevel);
     }
 }

@@ -310,20 +310,6 @@ public class playerScript : MonoBehaviour
 
         }
 
-        if (Input.GetKeyDown(KeyCode.A))
-        {
-            if (i < 2)
-            {
-                i++;
-            }
-            else if (i < 1)
-            {
-                i++;
-            }
-            else { i = 0; }
-
-        } 
-
     }
     public void volon()
     {
