@@ -273,6 +273,7 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
+            if (Values.TryGetValue(key, out int stored) && stored == value) return;
             Values[key] = value;
             File.WriteAllLines(file, Values.Select(p => p.Key + "=" + p.Value));
         }
