@@ -15,11 +15,11 @@ public class rotation : MonoBehaviour {
 	void Update () {
         if(i ==0)
         {
-            transform.Rotate(new Vector3(0, rotationforce * Time.fixedDeltaTime, 0));
+            transform.Rotate(new Vector3(0, rotationforce * Time.deltaTime, 0));
 
         }
         else
-            transform.Rotate(new Vector3(0, -rotationforce * Time.fixedDeltaTime, 0));
+            transform.Rotate(new Vector3(0, -rotationforce * Time.deltaTime, 0));
 
     }
 }

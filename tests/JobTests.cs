@@ -126,7 +126,10 @@ public class JobTests
         var (height, turn) = (first.transform.position.y, first.transform.rotation);
         PlayerLoop.Run(0.2f);
         Assert.True(first.transform.position.y > height);
-        Assert.NotEqual(turn, first.transform.rotation);
+        // 0.1 s of game time at a rotationforce of 100 is 10 degrees, though a frame here is half a physics step.
+        var now = first.transform.rotation;
+        float cos = MathF.Abs(turn.x * now.x + turn.y * now.y + turn.z * now.z + turn.w * now.w);
+        Assert.Equal(10f, 2f * MathF.Acos(cos) * 180f / MathF.PI, 0.1f);
         first.transform.position = new Vector3(0f, 16.8f, 0f);
         PlayerLoop.Run(0.1f);
         Assert.False(first.activeSelf);
