@@ -3,7 +3,7 @@ using UnityEngine;
 public class camShake : MonoBehaviour {
     public Transform camera;
     Vector3 startPosition;
-    float initialDuaration;
+    float initialDuration;
     public float power = 0.7f;
     public float duration = 1f;
     public float slowDownAmount = 1f;
@@ -13,7 +13,7 @@ public class camShake : MonoBehaviour {
 	void Start () {
         camera = Camera.main.transform;
         startPosition = camera.localPosition;
-        initialDuaration = duration;
+        initialDuration = duration;
 	}
 	
 	
@@ -29,7 +29,7 @@ public class camShake : MonoBehaviour {
         else
         {           
             // Resetting the timer makes the shake repeat for as long as the component is enabled.
-            duration = initialDuaration;
+            duration = initialDuration;
             camera.localPosition = startPosition;
 
         }
