@@ -4,7 +4,7 @@ public class ScreenShotScript : MonoBehaviour
 {
     public GameObject venom;
 
-    int A = 0;
+    int shotNumber = 0;
 
 
     void Start()
@@ -20,10 +20,10 @@ public class ScreenShotScript : MonoBehaviour
         Time.timeScale = 0.5f;
         if (Input.GetKeyDown("f"))
         {
-            // A superscale of 4 saves at four times screen size, and A numbers the files
+            // A superscale of 4 saves at four times screen size, and shotNumber numbers the files
             // image0.png, image1.png and so on.
-            ScreenCapture.CaptureScreenshot("image" + A + ".png", 4);
-            A++;
+            ScreenCapture.CaptureScreenshot("image" + shotNumber + ".png", 4);
+            shotNumber++;
         }
     }
 
