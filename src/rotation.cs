@@ -2,18 +2,18 @@ using UnityEngine;
 
 public class rotation : MonoBehaviour {
 
-    int i;
+    int direction;
     [SerializeField]
     private float rotationforce;
     // Use this for initialization
     void Start () {
         // Range(0, 2) gives 0 or 1, so the spin direction is picked once.
-        i = Random.Range(0, 2);
+        direction = Random.Range(0, 2);
     }
 	
 	// Update is called once per frame
 	void Update () {
-        if(i ==0)
+        if(direction ==0)
         {
             transform.Rotate(new Vector3(0, rotationforce * Time.deltaTime, 0));
 
