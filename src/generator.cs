@@ -4,14 +4,14 @@ using System.Collections;
 public class generator : MonoBehaviour {
 
     public GameObject[] cubePF;
-    int d;
+    int previous;
 
     int random;
     void Start () {
 
         
         random = Random.Range(0, 9);
-        StartCoroutine(C());
+        StartCoroutine(spawn());
 
     }
 	
@@ -25,18 +25,18 @@ public class generator : MonoBehaviour {
     /// Activates the chosen prefab, then reschedules itself after 1.5 s, so one obstacle appears
     /// per 1.5 s.
     /// </summary>
-    IEnumerator C()
+    IEnumerator spawn()
     {
        
         cubePF[random].SetActive(true);
 
         yield return new WaitForSeconds(1.5f);
-        d = random;
+        previous = random;
         
         // Range(0, 9) gives 0 to 8, so cubePF needs nine entries. A repeat is moved one step, so
         // no index follows itself.
         random = Random.Range(0, 9);
-        if (random == d)
+        if (random == previous)
         {
             if (random < 3)
             {
@@ -51,7 +51,7 @@ public class generator : MonoBehaviour {
             
             
         }
-        StartCoroutine(C());
+        StartCoroutine(spawn());
 
     }
 
