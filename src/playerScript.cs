@@ -375,7 +375,7 @@ public class playerScript : MonoBehaviour
                 
                 StartCoroutine(passparticle());
                 num++;
-                colorshifter.panga = true;
+                colorshifter.shift = true;
                 Scross.Play();
                 print("sehi");
             }
@@ -395,7 +395,7 @@ public class playerScript : MonoBehaviour
             {
                 StartCoroutine(passparticle());
                 num++;
-                colorshifter.panga = true;
+                colorshifter.shift = true;
                 Scross.Play();
             }
             else
@@ -414,7 +414,7 @@ public class playerScript : MonoBehaviour
             {
                 StartCoroutine(passparticle());
                 num++;
-                colorshifter.panga = true;
+                colorshifter.shift = true;
                 Scross.Play();
             }
             else

@@ -20,7 +20,7 @@ public class JobTests
         Console.SetOut(output);
         playerScript.num = 0;
         playerScript.gameEnd = false;
-        colorshifter.panga = false;
+        colorshifter.shift = false;
         GameScene.Load();
         PlayerLoop.Frame();
     }
@@ -185,13 +185,13 @@ public class JobTests
     {
         var colors = Player.mainCam.GetComponent<colorshifter>();
         PlayerLoop.Run(2.2f);
-        (playerScript.num, colorshifter.panga) = (5, true);
+        (playerScript.num, colorshifter.shift) = (5, true);
         PlayerLoop.Frame();
         Assert.True(colors.ColorChangeParticle.activeSelf);
         Assert.Equal(colors.colorbank[1], Camera.main.backgroundColor);
         PlayerLoop.Run(0.3f);
-        Assert.False(colors.ColorChangeParticle.activeSelf || colorshifter.panga);
-        (playerScript.num, colorshifter.panga) = (15, true);
+        Assert.False(colors.ColorChangeParticle.activeSelf || colorshifter.shift);
+        (playerScript.num, colorshifter.shift) = (15, true);
         PlayerLoop.Run(0.3f);
         Assert.Equal(colors.colorbank[1], Camera.main.backgroundColor);
     }
