@@ -20,10 +20,10 @@ public class gamemanager : MonoBehaviour
     }
     public void restart()
     {
-        // num and gameEnd are static and survive the scene reload, so both have to be reset before
+        // num and gameRunning are static and survive the scene reload, so both have to be reset before
         // the level is loaded again.
         playerScript.num = 0;
-        playerScript.gameEnd = false;
+        playerScript.gameRunning = false;
         Application.LoadLevel(Application.loadedLevel);
     }
 }

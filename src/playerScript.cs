@@ -4,7 +4,7 @@ using System.Collections;
 
 /// <summary>
 /// Run state lives in statics that other scripts read: i is the shape (0 to 2), num is the score,
-/// gameEnd is true while a run is playing.
+/// gameRunning is true while a run is playing.
 /// </summary>
 public class playerScript : MonoBehaviour
 {
@@ -24,7 +24,7 @@ public class playerScript : MonoBehaviour
     public static int num;
     public static int num2;
     int highNum;
-    public static bool gameEnd;
+    public static bool gameRunning;
     public AudioSource Scross, blst, starts, afterblast, objchangesfx;
     public GameObject von, voff, vol;
     public GameObject mainCam, settingImage;
@@ -202,7 +202,7 @@ public class playerScript : MonoBehaviour
             }
         }
         // During a run, the generator on the object named "gen" is enabled again every frame.
-        if (gameEnd)
+        if (gameRunning)
         {
             GameObject.Find("gen").GetComponent<generator>().enabled = true;
 
@@ -244,7 +244,7 @@ public class playerScript : MonoBehaviour
             // during one.
             if (Input.GetTouch(0).phase == TouchPhase.Ended)  //changing player type from upper button
             {
-                if (gameEnd)
+                if (gameRunning)
                 {
                   
                     objchangesfx.Play();
@@ -265,7 +265,7 @@ public class playerScript : MonoBehaviour
             }
         }
         // Only the player object for the current shape is visible.
-        if (gameEnd)
+        if (gameRunning)
         {
             if (i == 0)  //player 1 
             {
@@ -336,7 +336,7 @@ public class playerScript : MonoBehaviour
 
     }
     /// <summary>
-    /// Starts the menu exit animations. One second later it hides the start panel and sets gameEnd,
+    /// Starts the menu exit animations. One second later it hides the start panel and sets gameRunning,
     /// which starts the run. mainmenu needs at least seven entries.
     /// </summary>
     IEnumerator st()
@@ -355,7 +355,7 @@ public class playerScript : MonoBehaviour
 
         yield return new WaitForSeconds(1f);
         startPanel.SetActive(false);
-        gameEnd = true;
+        gameRunning = true;
         numGO.SetActive(true);
         scoreGO.SetActive(true);
        
@@ -442,9 +442,9 @@ public class playerScript : MonoBehaviour
         // This is a running total over all runs, kept apart from highScore.
         PlayerPrefs.SetInt("score", (PlayerPrefs.GetInt("score") + num));
         afterblast.Play();
-        // With gameEnd false, Update stops enabling the generator and every shipmovement object
+        // With gameRunning false, Update stops enabling the generator and every shipmovement object
         // destroys itself on its next physics step.
-        gameEnd = false; GetComponent<camShake>().enabled = true;
+        gameRunning = false; GetComponent<camShake>().enabled = true;
         gen.SetActive(false);
         players[1].SetActive(false);
         players[0].SetActive(false);

@@ -111,8 +111,8 @@ public class shipmovement : MonoBehaviour
             gameObject.SetActive(false);
 
         }
-       // Obstacles live only as long as the run: once gameEnd is false they are destroyed.
-       if(!playerScript.gameEnd)
+       // Obstacles live only as long as the run: once gameRunning is false they are destroyed.
+       if(!playerScript.gameRunning)
         {
             Destroy(gameObject);
         }

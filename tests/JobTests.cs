@@ -19,7 +19,7 @@ public class JobTests
         PlayerPrefs.path = "playerprefs.txt";
         Console.SetOut(output);
         playerScript.num = 0;
-        playerScript.gameEnd = false;
+        playerScript.gameRunning = false;
         colorshifter.shift = false;
         GameScene.Load();
         PlayerLoop.Frame();
@@ -59,7 +59,7 @@ public class JobTests
         Assert.True(Player.startPanel.activeSelf);
         PlayerLoop.Run(0.2f);
         Assert.False(Player.startPanel.activeSelf);
-        Assert.True(playerScript.gameEnd && Player.scoreGO.activeSelf && Player.numGO.activeSelf);
+        Assert.True(playerScript.gameRunning && Player.scoreGO.activeSelf && Player.numGO.activeSelf);
         Assert.True(Player.gen.GetComponent<generator>().enabled);
         Shown();
     }
@@ -102,7 +102,7 @@ public class JobTests
         PlayerPrefs.SetInt("score", 4);
         var obstacle = FirstObstacle(match: false);
         playerScript.num = 3;
-        RunUntil(() => !playerScript.gameEnd);
+        RunUntil(() => !playerScript.gameRunning);
         Assert.Contains("sound blst", output.ToString());
         Assert.Contains("vibrate", output.ToString());
         Assert.Equal("3", Player.scores2.text);
@@ -229,7 +229,7 @@ public class JobTests
         PlayerLoop.Run(3f);
         Assert.Equal("0", Player.scores.text);
         Assert.True(Player.startPanel.activeSelf);
-        Assert.False(playerScript.gameEnd || Player.gen.GetComponent<generator>().enabled);
+        Assert.False(playerScript.gameRunning || Player.gen.GetComponent<generator>().enabled);
         Assert.DoesNotContain(GameScene.obstacles, o => o.activeSelf);
     }
 
