@@ -331,7 +331,7 @@ public class playerScript : MonoBehaviour
 
     public void play()
     {
-        StartCoroutine(st());
+        StartCoroutine(startRun());
 
 
     }
@@ -339,7 +339,7 @@ public class playerScript : MonoBehaviour
     /// Starts the menu exit animations. One second later it hides the start panel and sets gameRunning,
     /// which starts the run. mainmenu needs at least seven entries.
     /// </summary>
-    IEnumerator st()
+    IEnumerator startRun()
     {
         mainmenuesfx.SetActive(false);
         settingImage.SetActive(false);
