@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using System.Collections;
 
 /// <summary>
-/// Run state lives in statics that other scripts read: i is the shape (0 to 2), num is the score,
-/// gameRunning is true while a run is playing.
+/// Run state lives in statics that other scripts read: shape is 0 to 2 (cube, circle, triangle),
+/// num is the score, gameRunning is true while a run is playing.
 /// </summary>
 public class playerScript : MonoBehaviour
 {
@@ -20,7 +20,7 @@ public class playerScript : MonoBehaviour
     public GameObject mainmenuesfx;
     public GameObject passingparticle;
     public GameObject graphicOn, graphicOff;
-    public static int i;
+    public static int shape;
     public static int num;
     public static int num2;
     int highNum;
@@ -45,7 +45,7 @@ public class playerScript : MonoBehaviour
         {
             PlayerPrefs.SetInt("graphics", 0);
         }
-        i = Random.Range(0, 3);
+        shape = Random.Range(0, 3);
         // A level below 1 is raised to 1.
         if (PlayerPrefs.GetInt("levels") != 1 && PlayerPrefs.GetInt("levels") < 1)
         {
@@ -227,15 +227,15 @@ public class playerScript : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.A))  //changing player type from upper
         {
             objchangesfx.Play();
-            if (i < 2)
+            if (shape < 2)
             {
-                i++;
+                shape++;
             }
-            else if (i < 1)
+            else if (shape < 1)
             {
-                i++;
+                shape++;
             }
-            else { i = 0; }
+            else { shape = 0; }
 
         }
         if (Input.touchCount > 0)
@@ -252,22 +252,22 @@ public class playerScript : MonoBehaviour
 
                 }
 
-                    if (i < 2)
+                    if (shape < 2)
                     {
-                        i++;
+                        shape++;
                     }
-                    else if (i < 1)
+                    else if (shape < 1)
                     {
-                        i++;
+                        shape++;
                     }
-                    else { i = 0; }
+                    else { shape = 0; }
                
             }
         }
         // Only the player object for the current shape is visible.
         if (gameRunning)
         {
-            if (i == 0)  //player 1 
+            if (shape == 0)  //player 1 
             {
 
 
@@ -275,9 +275,9 @@ public class playerScript : MonoBehaviour
                 players[1].SetActive(false);
                 players[2].SetActive(false);
 
-                i = 0;
+                shape = 0;
             }
-            if (i == 1)   // player 2
+            if (shape == 1)   // player 2
             {
                
 
@@ -286,10 +286,10 @@ public class playerScript : MonoBehaviour
                 players[2].SetActive(false);
 
                 
-                i = 1;
+                shape = 1;
                 
             }
-            if (i == 2)  //player 3
+            if (shape == 2)  //player 3
             {
                 
                 players[2].SetActive(true);
@@ -297,7 +297,7 @@ public class playerScript : MonoBehaviour
                 players[1].SetActive(false);
 
                
-                i = 2;
+                shape = 2;
                
             }
 
@@ -370,7 +370,7 @@ public class playerScript : MonoBehaviour
     {
         if (col.tag == "cube")
         {
-            if (i == 0)
+            if (shape == 0)
             {
                 
                 StartCoroutine(passparticle());
@@ -391,7 +391,7 @@ public class playerScript : MonoBehaviour
         }
         if (col.tag == "circle")
         {
-            if (i == 1)
+            if (shape == 1)
             {
                 StartCoroutine(passparticle());
                 num++;
@@ -410,7 +410,7 @@ public class playerScript : MonoBehaviour
         }
         if (col.tag == "triangle")
         {
-            if (i == 2)
+            if (shape == 2)
             {
                 StartCoroutine(passparticle());
                 num++;

@@ -44,7 +44,7 @@ public class JobTests
     {
         StartRun();
         var obstacle = Shown();
-        while ((Array.IndexOf(new[] { "cube", "circle", "triangle" }, obstacle.tag) == playerScript.i) != match)
+        while ((Array.IndexOf(new[] { "cube", "circle", "triangle" }, obstacle.tag) == playerScript.shape) != match)
             PlayerLoop.Press(KeyCode.A);
         return obstacle;
     }
@@ -67,18 +67,18 @@ public class JobTests
     [Fact]
     public void APressOrTouchStepsTheShapeOnce()
     {
-        int first = playerScript.i;
+        int first = playerScript.shape;
         PlayerLoop.Press(KeyCode.A);
-        Assert.Equal((first + 1) % 3, playerScript.i);
+        Assert.Equal((first + 1) % 3, playerScript.shape);
         Assert.Contains("sound objchangesfx", output.ToString());
         output.GetStringBuilder().Clear();
         PlayerLoop.Touch();
-        Assert.Equal((first + 2) % 3, playerScript.i);
+        Assert.Equal((first + 2) % 3, playerScript.shape);
         Assert.DoesNotContain("objchangesfx", output.ToString());
         StartRun();
         PlayerLoop.Touch();
         Assert.Contains("sound objchangesfx", output.ToString());
-        Assert.Equal(new[] { playerScript.i }, Enumerable.Range(0, 3).Where(n => Player.players[n].activeSelf));
+        Assert.Equal(new[] { playerScript.shape }, Enumerable.Range(0, 3).Where(n => Player.players[n].activeSelf));
     }
 
     [Fact]
