@@ -158,13 +158,13 @@ public class JobTests
         StartRun();
         var body = Shown().GetComponent<Rigidbody>();
         PlayerLoop.Run(0.1f);
-        Assert.Equal(150 * 0.02f, body.velocity.y, 4);
+        Assert.Equal(150 * Time.fixedDeltaTime, body.velocity.y, 4);
         playerScript.num = 5;
         PlayerLoop.Run(0.1f);
-        Assert.Equal(165 * 0.02f, body.velocity.y, 4);
+        Assert.Equal(165 * Time.fixedDeltaTime, body.velocity.y, 4);
         playerScript.num = 6;
         PlayerLoop.Run(0.1f);
-        Assert.Equal(165 * 0.02f, body.velocity.y, 4);
+        Assert.Equal(165 * Time.fixedDeltaTime, body.velocity.y, 4);
     }
 
     [Fact]
