@@ -19,7 +19,7 @@ public static class Program
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
-            var shown = GameScene.player;
+            var before = GameScene.player;
             if (words[0] is "s" or "a" or "f" or "z")
                 PlayerLoop.Press(Enum.Parse<KeyCode>(words[0].ToUpperInvariant()));
             else if (words[0] == "touch")
@@ -39,7 +39,7 @@ public static class Program
                 continue;
             }
             // A scene loaded at the end of the frame shows after its first frame.
-            if (GameScene.player != shown) PlayerLoop.Frame();
+            if (GameScene.player != before) PlayerLoop.Frame();
             Console.WriteLine(Shown());
         }
     }
